@@ -64,9 +64,8 @@ public class AntennaHandler : MonoBehaviour
         // the antenna away closes it again.
         controller.MapPortal.DisablePortal();
         
-        // Below 2: steady green at intensity 30 and a full bar. Up to 10: green, 0.8. Up to 25:
-        // orange, 0.6. Above 25: red, 0.4. The first band wins where bands overlap. At exactly 10
-        // or 25 no branch matches, and the previous frame's colour and fill stay.
+        // Below 2: steady green at intensity 30 and a full bar. Below 10: green, 0.8. Below 25:
+        // orange, 0.6. From 25: red, 0.4. The first band wins where bands overlap.
         if (distance < 2)
         {
             controller.MapPortal.EnablePortal();
@@ -79,12 +78,12 @@ public class AntennaHandler : MonoBehaviour
             color = EnLight.Green;
             shouldBlink = true;
             signal.fillAmount = 0.8f;
-        } else if (distance > 10 && distance < 25)
+        } else if (distance >= 10 && distance < 25)
         {
             color = EnLight.Orange;
             shouldBlink = true;
             signal.fillAmount = 0.6f;
-        } else if (distance > 25)
+        } else if (distance >= 25)
         {
             color = EnLight.Red;
             shouldBlink = true;
