@@ -72,9 +72,9 @@ while ((line = Console.ReadLine()) != null)
 
 PlayerLoop.Quit();
 materials.Dispose();
-if (game)
+var statistics = game ? UnityEngine.Object.FindObjectOfType<DataStorage>().GlobalStatistics : null;
+if (statistics != null)
 {
-    var statistics = UnityEngine.Object.FindObjectOfType<DataStorage>().GlobalStatistics;
     Console.WriteLine($"statistics games={statistics.GamesPlayed} deaths={statistics.DeadCount} zombiesKilled={statistics.ZombiesKilled} time={statistics.TimeSpendPlaying:hh\\:mm\\:ss}");
 }
 

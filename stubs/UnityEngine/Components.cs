@@ -5,34 +5,33 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Camera : Behaviour
+    public class Camera : Component
     {
         public bool orthographic { get; set; }
         public float fieldOfView { get; set; } = 60;
     }
 
-    public class Light : Behaviour
+    public class Light : Component
     {
         public float range { get; set; } = 10;
         public float intensity { get; set; } = 1;
         public Color color { get; set; }
     }
 
-    public class Animator : Behaviour
+    public class Animator : Component
     {
         private Dictionary<string, float> parameters = new();
 
         public void SetBool(string name, bool value) => parameters[name] = value ? 1 : 0;
         public bool GetBool(string name) => parameters.GetValueOrDefault(name) != 0;
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.GetValueOrDefault(name);
         public void SetTrigger(string name) => parameters[name] = 1;
     }
 
     /// <summary>
     /// Prints the sound's object name in place of a sound device.
     /// </summary>
-    public class AudioSource : Behaviour
+    public class AudioSource : Component
     {
         public void Play() => Console.WriteLine("sound: " + gameObject.name);
     }
@@ -57,10 +56,8 @@ namespace UnityEngine
 
         public Material(Shader shader)
         {
-            this.shader = shader;
+            name = shader.name;
         }
-
-        public Shader shader { get; }
 
         public void SetFloat(int nameID, float value) => floats[nameID] = value;
         public float GetFloat(int nameID) => floats.GetValueOrDefault(nameID);
@@ -115,7 +112,7 @@ namespace UnityEngine.AI
     /// <summary>
     /// With no nav mesh, SetDestination walks a straight line at speed, stepped by the frame loop.
     /// </summary>
-    public class NavMeshAgent : Behaviour
+    public class NavMeshAgent : Component
     {
         public float speed { get; set; } = 3.5f;
         public Vector3 destination { get; private set; }

@@ -108,18 +108,7 @@ namespace UnityEngine
         public bool activeSelf { get; private set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        internal bool InScene
-        {
-            get
-            {
-                var root = transform;
-                while (root.parent != null)
-                {
-                    root = root.parent;
-                }
-                return !destroyed && !root.gameObject.isPrefab;
-            }
-        }
+        internal bool InScene => !destroyed && !transform.root.gameObject.isPrefab;
 
         public void SetActive(bool value) => activeSelf = value;
 
@@ -163,11 +152,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
     }
 
-    public class Behaviour : Component
-    {
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         internal bool started;
     }
@@ -183,6 +168,7 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         public Transform parent => parentTransform;
+        internal Transform root => parent == null ? this : parent.root;
 
         public Vector3 position
         {
