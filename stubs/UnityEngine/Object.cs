@@ -119,7 +119,7 @@ namespace UnityEngine
         {
             var component = new T { gameObject = this, name = name };
             components.Add(component);
-            if (transform != null && InScene)
+            if (transform != null)
             {
                 PlayerLoop.Call(component, "Awake");
             }
